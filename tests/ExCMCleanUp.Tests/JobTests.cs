@@ -43,12 +43,13 @@ namespace SytaVel.SharePoint.Delegation.ExCMCleanUp.Tests
             string folder = Sites.Lay( "j3", "Delegation Providers", "Invitation Logs" );
             File.WriteAllText( Path.Combine( folder, "ReadOnly" ), "" );
 
-            string[] lines = Sites.Run( "-siteurl:" + Sites.Url( "j3" ), "-showerrordetails" ).Split( '\n' );
+            string output = Sites.Run( "-siteurl:" + Sites.Url( "j3" ), "-showerrordetails" );
+            string[] lines = output.Split( '\n' );
 
             Assert.Equal( "The 'Delegation Mail Body Providers' list does not exist.", lines[1] );
             Assert.Equal( "An error occurred removing the 'Delegation Providers' list.", lines[2] );
             Assert.StartsWith( "Error: The site " + Sites.Url( "j3" ), lines[4] );
-            Assert.Contains( "ExCMListUtilities.RemoveList", lines[7] );
+            Assert.Contains( "   at SytaVel.SharePoint.Delegation.ExCMCleanUp.Utilities.ExCMListUtilities.RemoveList(", output );
             Assert.Contains( "An error occurred removing the 'Invitation Logs' list.", lines );
             Assert.Equal( "The 'Delegation Change Logs' list does not exist.", lines[lines.Length - 2] );
             Assert.Equal( 3, Directory.GetFiles( folder ).Length );
