@@ -11,10 +11,10 @@ namespace SytaVel.SharePoint.Delegation.ExCMCleanUp.Tests
         [Fact]
         public void SiteUrlRemovesAllSixListsAndKeepsTheOthers()
         {
-            string folder = Sites.Lay( "j1 site", "Delegation Providers", "Invitation Logs", "Documents" );
+            string folder = Sites.Lay( "full site", "Delegation Providers", "Invitation Logs", "Documents" );
             File.AppendAllText( Path.Combine( folder, "Delegation Providers.list" ), "AllowDeletion=False\n" );
 
-            string output = Sites.Run( "-siteurl:" + Sites.Url( "j1 site" ) );
+            string output = Sites.Run( "-siteurl:" + Sites.Url( "full site" ) );
 
             Assert.Equal( "\nThe 'Delegation Mail Body Providers' list does not exist.\n"
                 + "The 'Delegation Providers' list was removed.\n"
@@ -28,9 +28,9 @@ namespace SytaVel.SharePoint.Delegation.ExCMCleanUp.Tests
         [Fact]
         public void LegacyOnlyTouchesOnlyTheTwoLegacyLists()
         {
-            string folder = Sites.Lay( "j2", "Delegation Mail Body Providers", "Delegation Providers", "Invitation Logs" );
+            string folder = Sites.Lay( "legacy", "Delegation Mail Body Providers", "Delegation Providers", "Invitation Logs" );
 
-            string output = Sites.Run( "-s:" + Sites.Url( "j2" ), "-l" );
+            string output = Sites.Run( "-s:" + Sites.Url( "legacy" ), "-l" );
 
             Assert.Equal( "\nThe 'Delegation Mail Body Providers' list was removed.\n"
                 + "The 'Delegation Providers' list was removed.\n", output );
@@ -40,15 +40,15 @@ namespace SytaVel.SharePoint.Delegation.ExCMCleanUp.Tests
         [Fact]
         public void LockedSiteReportsEachListsErrorWithDetailsAndGoesOn()
         {
-            string folder = Sites.Lay( "j3", "Delegation Providers", "Invitation Logs" );
+            string folder = Sites.Lay( "locked", "Delegation Providers", "Invitation Logs" );
             File.WriteAllText( Path.Combine( folder, "ReadOnly" ), "" );
 
-            string output = Sites.Run( "-siteurl:" + Sites.Url( "j3" ), "-showerrordetails" );
+            string output = Sites.Run( "-siteurl:" + Sites.Url( "locked" ), "-showerrordetails" );
             string[] lines = output.Split( '\n' );
 
             Assert.Equal( "The 'Delegation Mail Body Providers' list does not exist.", lines[1] );
             Assert.Equal( "An error occurred removing the 'Delegation Providers' list.", lines[2] );
-            Assert.StartsWith( "Error: The site " + Sites.Url( "j3" ), lines[4] );
+            Assert.StartsWith( "Error: The site " + Sites.Url( "locked" ), lines[4] );
             Assert.Contains( "   at SytaVel.SharePoint.Delegation.ExCMCleanUp.Utilities.ExCMListUtilities.RemoveList(", output );
             Assert.Contains( "An error occurred removing the 'Invitation Logs' list.", lines );
             Assert.Equal( "The 'Delegation Change Logs' list does not exist.", lines[lines.Length - 2] );
