@@ -20,13 +20,11 @@ namespace SytaVel.SharePoint.Delegation.ExCMCleanUp.Utilities
         public static ExCMListInfo[] CleanUpLists(SPWeb web, string[] listNames) {
             List<ExCMListInfo> listInfos = new List<ExCMListInfo>();
 
-            ExCMListStatus status;
             // Each name is handled on its own; an exception records Error with its message and
             // stack trace, and the loop continues with the next name.
             foreach (string listName in listNames) {
                 try {
-                    status = RemoveList(web, listName);
-                    listInfos.Add(new ExCMListInfo(listName, status));
+                    listInfos.Add(new ExCMListInfo(listName, RemoveList(web, listName)));
                 } catch (Exception exc) {
                     listInfos.Add(new ExCMListInfo(listName, ExCMListStatus.Error, exc.Message, exc.StackTrace));
                 }
